@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class Level13Trigger : MonoBehaviour
+{
+    public GameObject   m_water;
+
+    void OnTriggerEnter(Collider other)
+    {
+        if (other.tag.Equals("StartSnake"))
+        {
+            m_water.SetActive(false);
+            Physics.gravity = new Vector3(0, -12.81f, 0);
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class LevelSelrelia_3 : MonoBehaviour
+{
+    public GameController m_gameController;
+
+    public GameObject m_rat;
+    public BoxCollider m_wall;
+
+    public float m_antegravedadLeft;
+
+    public void ComeBack()
+    {
+        m_rat.SetActive(false);
+
+        m_wall.isTrigger = false;
+
+        Physics.gravity = new Vector3(m_antegravedadLeft, -12.81f, 0);
+    }
+
+    void OnDisable()
+    {
+        Physics.gravity = new Vector3(0, -12.81f, 0);
+    }
+}

@@ -1,0 +1,40 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class LevelSelrelia_5 : MonoBehaviour
+{
+    public float m_speed;
+
+    private int m_triggerIndex;
+
+    // Use this for initialization
+    void OnEnable()
+    {
+        StartCoroutine(StartLevel());
+    }
+
+    void OnDisable()
+    {
+        Physics.gravity = new Vector3(0, -12.81f, 0);
+    }
+
+    IEnumerator StartLevel()
+    {
+        yield return new WaitForSeconds(.66f);
+    }
+
+    public void OnSnakeTrigger()
+    {
+        if (m_triggerIndex == 0 || m_triggerIndex == 2)
+        {
+            Physics.gravity = new Vector3(m_speed, -12.81f, 0);
+            m_triggerIndex++;
+        }
+        else if (m_triggerIndex == 1 || m_triggerIndex == 3)
+        {
+            Physics.gravity = new Vector3(-m_speed, -12.81f, 0);
+            m_triggerIndex++;
+        }
+    }
+}

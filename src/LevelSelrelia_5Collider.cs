@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class LevelSelrelia_5Collider : MonoBehaviour
+{
+    public LevelSelrelia_5 level;
+
+    private bool _isDone;
+
+    private void OnTriggerEnter(Collider col)
+    {
+        if (col.gameObject.tag == "StartSnake" || col.gameObject.tag == "EndSnake")
+        {
+            if (!_isDone)
+            {
+                _isDone = true;
+
+                level.OnSnakeTrigger();
+            }
+        }
+    }
+}

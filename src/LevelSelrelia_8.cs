@@ -1,0 +1,73 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class LevelSelrelia_8 : MonoBehaviour
+{
+    public GameController m_gameController;
+
+    public GameObject[] m_snakes;
+
+    public float m_speed;
+
+    private int m_realSnakeIndex;
+    private int m_snakesCount;
+
+    // Use this for initialization
+    void OnEnable()
+    {
+        StartCoroutine(StartLevel());
+    }
+
+    void OnDisable()
+    {
+        Physics.gravity = new Vector3(0, -12.81f, 0);
+    }
+
+    IEnumerator StartLevel()
+    {
+        yield return new WaitForSeconds(.66f);
+
+        m_gameController._clonedSnake.gameObject.SetActive(false);
+        m_gameController._clonedSnake.position = m_snakes[0].transform.position;
+
+        m_realSnakeIndex = Random.Range(1, m_snakes.Length);
+
+        Physics.gravity = new Vector3(m_speed, 12.81f, 0);
+
+		m_snakes[0].SetActive(true);
+    }
+
+    public void ChangeGravity()
+    {
+        Physics.gravity = new Vector3(0, -12.81f, 0);
+    }
+
+    public void LaunchNextSnake()
+    {
+        m_snakes[m_snakesCount].SetActive(false);
+
+        m_snakesCount++;
+
+        int random = Random.Range(0, 2);
+
+        switch (random)
+        {
+            case 0:
+                Physics.gravity = new Vector3(-m_speed, 12.81f, 0);
+                break;
+            case 1:
+                Physics.gravity = new Vector3(m_speed, 12.81f, 0);
+                break;
+        }
+
+        if (m_snakesCount == m_realSnakeIndex)
+        {
+            m_gameController._clonedSnake.gameObject.SetActive(true);
+        }
+        else
+        {
+            m_snakes[m_snakesCount].SetActive(true);
+        }
+    }
+}
