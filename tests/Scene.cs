@@ -55,7 +55,7 @@ public abstract class SceneTest
     protected static string[] Texts(LoopScrollRect scroll) => Enumerable.Range(0, scroll.content.childCount).Select(i => scroll.content.GetChild(i).GetComponent<Text>().text).ToArray();
 
     /// <summary>The main scene's game part: screens, sound, data, picker, snake, tube and one object per level.</summary>
-    protected static GameController Game(int levelCount = 29)
+    protected static GameController Game(int levelCount = 29, string levelsXml = null)
     {
         MainCamera();
         GameObject root = Node("Scene", null, false);
@@ -87,7 +87,7 @@ public abstract class SceneTest
         game.m_soundPlayer.errorSound = new AudioClip();
         game.m_dataController = game.gameObject.AddComponent<DataController>();
         game.m_dataController.m_totalLevels = levelCount;
-        game.m_levelsXml = new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "Levels.xml")));
+        game.m_levelsXml = new TextAsset(levelsXml ?? File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "Levels.xml")));
         game.m_snake = Node("Snake", root.transform, false);
         foreach (string tag in new[] { "StartSnake", "Untagged", "EndSnake" })
         {

@@ -65,7 +65,7 @@ namespace UnityEngine
                 foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     bool serialized = field.IsPublic || field.IsDefined(typeof(SerializeField));
-                    if (serialized && !field.IsNotSerialized && !field.IsInitOnly && Copyable(field.FieldType))
+                    if (serialized && !field.IsDefined(typeof(NonSerializedAttribute)) && !field.IsInitOnly && Copyable(field.FieldType))
                     {
                         field.SetValue(target, Copy(field.GetValue(source), copies));
                     }
@@ -76,7 +76,7 @@ namespace UnityEngine
         static bool Copyable(Type type)
         {
             Type element = type.IsArray ? type.GetElementType() : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : type;
-            return element.IsValueType || element == typeof(string) || typeof(Object).IsAssignableFrom(element) || (element.Attributes & TypeAttributes.Serializable) != 0;
+            return element.IsValueType || element == typeof(string) || typeof(Object).IsAssignableFrom(element) || element.IsDefined(typeof(SerializableAttribute), false);
         }
 
         static object Copy(object value, Dictionary<object, object> copies)
@@ -290,11 +290,7 @@ namespace UnityEngine
             set => rotation = Quaternion.Euler(value);
         }
 
-        public Transform parent
-        {
-            get => _parent;
-            set => SetParent(value);
-        }
+        public Transform parent => _parent;
 
         public int childCount => _children.Count;
         public Transform GetChild(int index) => _children[index];

@@ -70,11 +70,7 @@ namespace UnityEngine
         PhysicMaterial _material;
 
         /// <summary>This collider's own material, made on first use.</summary>
-        public PhysicMaterial material
-        {
-            get => _material ??= new PhysicMaterial();
-            set => _material = value;
-        }
+        public PhysicMaterial material => _material ??= new PhysicMaterial();
 
         /// <summary>The body on this object or the nearest parent.</summary>
         public Rigidbody attachedRigidbody
