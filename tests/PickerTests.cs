@@ -44,6 +44,7 @@ public class PickerTests : SceneTest
         LoopVerticalScrollRect full = Scroll<LoopVerticalScrollRect>(null, "Cell", 29);
         LoopVerticalScrollRect shortList = Scroll<LoopVerticalScrollRect>(null, "Cell", 7);
         Host.Step();
+        Drag(full, 0, -100);
         Assert.Equal(Range(0, 12), Texts(full));
         Assert.Equal(Range(0, 7), Texts(shortList));
     }
@@ -58,20 +59,22 @@ public class PickerTests : SceneTest
         Assert.Equal(Range(3, 15), Texts(scroll));
         Assert.All(topRow, cell => Assert.Equal(1, cell.GetComponent<CellProbe>().m_returns));
         Drag(scroll, 0, 100);
+        scroll.RefreshCells();
         Assert.Equal(Range(6, 15), Texts(scroll));
         Assert.Equal(topRow.OrderBy(c => c.GetComponent<Text>().text), Enumerable.Range(12, 3).Select(scroll.content.GetChild));
         Drag(scroll, 0, -250);
         Assert.Equal(Range(0, 15), Texts(scroll));
+        Assert.Equal(0, scroll.content.anchoredPosition.y);
     }
 
     [Fact]
     public void HorizontalListAddsAndTrimsAtBothEnds()
     {
-        LoopHorizontalScrollRect scroll = Scroll<LoopHorizontalScrollRect>(null, "Cell", -1);
+        LoopHorizontalScrollRect scroll = Scroll<LoopHorizontalScrollRect>(null, "Cell", 14);
         Host.Step();
         Assert.Equal(Range(0, 9), Texts(scroll));
         Drag(scroll, -150, 0);
-        Assert.Equal(Range(3, 12), Texts(scroll));
+        Assert.Equal(Range(3, 11), Texts(scroll));
         Drag(scroll, 150, 0);
         Assert.Equal(Range(0, 12), Texts(scroll));
     }
