@@ -155,7 +155,12 @@ namespace UnityEngine
             _phase = Phase.Idle;
             Physics.gravity = new Vector3(0, -9.81f, 0);
             AudioListener.volume = 1;
-            Application.persistentDataPath = Directory.CreateTempSubdirectory("persistent").FullName;
+            string dataFolder = Path.Combine(Path.GetTempPath(), "persistent" + Environment.ProcessId);
+            if (Directory.Exists(dataFolder))
+            {
+                Directory.Delete(dataFolder, true);
+            }
+            Application.persistentDataPath = dataFolder;
         }
 
         /// <summary>Makes an asset loadable with Resources.Load under that path.</summary>
