@@ -123,10 +123,11 @@ public class LevelTwistTests : SceneTest
         popUps.m_obstacle2 = Body(popUps);
         var popUp = popUps.m_levelPU = Hidden(Hidden(Hidden(popUps).transform).transform);
         popUps.m_levelPURect = (RectTransform)popUp.transform;
+        popUps.m_rotateSpeed = 50;
         game.OnGameStart(20);
         Assert.NotEqual(popUps.m_obstacle1.isKinematic, popUps.m_obstacle2.isKinematic);
         Host.Run(0.7f);
-        Assert.True(popUp.activeInHierarchy);
+        Assert.Equal((true, 3f), (popUp.activeInHierarchy, MathF.Round(popUp.transform.eulerAngles.z)));
         game._isPlaying = false;
         Host.Step();
         Assert.False(popUp.activeSelf || popUp.transform.parent.parent.gameObject.activeSelf);
