@@ -34,13 +34,14 @@ static class Program
         {
             Console.WriteLine("> " + line);
             string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            if (words.Length == 2 && words[0] == "wait")
+            float number = 0;
+            if (words.Length == 2 && words[0] == "wait" && float.TryParse(words[1], out number))
             {
-                Host.Run(float.Parse(words[1]));
+                Host.Run(number);
             }
-            else if (words.Length == 2 && words[0] == "drag")
+            else if (words.Length == 2 && words[0] == "drag" && float.TryParse(words[1], out number))
             {
-                _picker.OnDrag(new PointerEventData { delta = new Vector2(0, float.Parse(words[1])) });
+                _picker.OnDrag(new PointerEventData { delta = new Vector2(0, number) });
             }
             else if (words.Length == 2 && words[0] == "level")
             {

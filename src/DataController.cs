@@ -1,7 +1,7 @@
 /*
  * Holds the saved level progress. Awake reads it from the save file under the persistent data
- * folder; with no file yet, it lists every level, unlocks those up to the first unlocked level
- * and writes the file.
+ * folder; with no file yet, it lists every level, unlocks those up to
+ * Utilidades.initialUnlockLevel and writes the file.
  */
 using System.IO;
 using UnityEngine;

@@ -77,6 +77,12 @@ public class PickerTests : SceneTest
         Assert.Equal(Range(3, 11), Texts(scroll));
         Drag(scroll, 150, 0);
         Assert.Equal(Range(0, 12), Texts(scroll));
+        Drag(scroll, -1000, 0);
+        Host.Step();
+        Assert.Equal(Range(6, 8), Texts(scroll));
+        Drag(scroll, 1000, 0);
+        Host.Step();
+        Assert.Equal(Range(0, 9), Texts(scroll));
     }
 
     [Fact]

@@ -108,7 +108,8 @@ namespace UnityEngine.UI
 
         protected float DeleteItemAtStart()
         {
-            if (itemTypeEnd == itemTypeStart)
+            // The last shown row stays, so the list never empties and the first shown item begins a row.
+            if (itemTypeEnd - itemTypeStart <= ItemsPerRow)
             {
                 return 0;
             }
@@ -159,6 +160,20 @@ namespace UnityEngine.UI
             {
                 length += GetSize((RectTransform)content.GetChild(i));
             }
+            // As the engine's scroll view, the list stops at its ends: once its last row is shown
+            // the content moves no further than to line that row up with the view's far edge, and
+            // once its first row is shown no further than to line it up with the near edge.
+            float position = GetDimension(content.anchoredPosition);
+            float clamped = position;
+            if (totalCount >= 0 && itemTypeEnd == totalCount)
+            {
+                clamped = Mathf.Min(clamped, length - Mathf.Abs(GetDimension(viewSize)));
+            }
+            if (itemTypeStart == 0)
+            {
+                clamped = Mathf.Max(clamped, 0);
+            }
+            content.anchoredPosition += GetVector(clamped - position);
             Bounds contentBounds = new Bounds(content.anchoredPosition, Vector3.zero);
             contentBounds.Encapsulate(content.anchoredPosition + GetVector(-length));
             UpdateItems(viewBounds, contentBounds);
