@@ -108,13 +108,14 @@ namespace UnityEngine.UI
 
         protected float DeleteItemAtStart()
         {
-            // The last shown row stays, so the list never empties and the first shown item begins a row.
+            // The last shown row stays, so the list never empties and the first shown item begins
+            // a row; a whole row always lies before it.
             if (itemTypeEnd - itemTypeStart <= ItemsPerRow)
             {
                 return 0;
             }
             float size = GetSize((RectTransform)content.GetChild(0));
-            for (int i = 0; i < ItemsPerRow && itemTypeStart < itemTypeEnd; i++)
+            for (int i = 0; i < ItemsPerRow; i++)
             {
                 prefabSource.ReturnObject(content.GetChild(0));
                 itemTypeStart++;
