@@ -111,4 +111,12 @@ public class Level04Bird : MonoBehaviour {
 
         Destroy(this._thisJoint);
     }
+
+    private void OnDisable()
+    {
+        if (_thisJoint)
+        {
+            Destroy(_thisJoint);
+        }
+    }
 }

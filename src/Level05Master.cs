@@ -35,7 +35,7 @@ public class Level05Master : MonoBehaviour
         {
             m_gameController._clonedSnake.gameObject.SetActive(true);
         }
-        float random = UnityEngine.Random.Range(m_minTime, m_maxTime) / Time.deltaTime;
+        float random = UnityEngine.Random.Range(m_minTime, m_maxTime) / Time.fixedDeltaTime;
         _randTotal = random;
         StartCoroutine(Open(random));
     }
@@ -77,7 +77,7 @@ public class Level05Master : MonoBehaviour
         Quaternion  targetQuatLeft = Quaternion.Euler(m_degreesLeft);
         Quaternion  targetQuatRight = Quaternion.Euler(m_degreesRight);
 
-        while (Quaternion.Angle(m_left.rotation, targetQuatLeft) != 0)
+        while (Quaternion.Angle(m_left.rotation, targetQuatLeft) != 0 || Quaternion.Angle(m_right.rotation, targetQuatRight) != 0)
         {
             m_left.MoveRotation(Quaternion.RotateTowards(m_left.rotation, targetQuatLeft, Time.deltaTime * m_speed));
             m_right.MoveRotation(Quaternion.RotateTowards(m_right.rotation, targetQuatRight, Time.deltaTime * m_speed));

@@ -17,7 +17,7 @@ public class Level07Rot : MonoBehaviour
 
     IEnumerator Rotate()
     {
-        float lapse = 1f / Time.deltaTime;
+        float lapse = 1f / Time.fixedDeltaTime;
         Vector3 increment = Vector3.zero;
 
         if (m_isClockwise)

@@ -44,10 +44,10 @@ public class Level19Circle : MonoBehaviour {
     IEnumerator Rotate()
     {
 
-        // _lapse is the number of frames per second at the current frame time, for example 60 at a
-        // delta of 1/60 s. The loop runs that many physics steps, and each step adds one share of
-        // a full turn.
-        float _lapse = 1f / Time.deltaTime;
+        // _lapse is the number of physics steps per second, for example 60 at a fixed step of
+        // 1/60 s. The loop runs that many physics steps, and each step adds one share of a full
+        // turn.
+        float _lapse = 1f / Time.fixedDeltaTime;
         Vector3 _increment;
 
 
@@ -65,7 +65,7 @@ public class Level19Circle : MonoBehaviour {
         for (float i = 0; i < _lapse; i++)
         {
             var toAngleLeft = Quaternion.Euler(m_left.rotation.eulerAngles + _increment);
-            var toAngleRight = Quaternion.Euler(m_left.rotation.eulerAngles + _increment);
+            var toAngleRight = Quaternion.Euler(m_right.rotation.eulerAngles + _increment);
             m_left.MoveRotation(toAngleLeft);
             m_right.MoveRotation(toAngleRight);
             // The flag is checked after the step's rotation is applied, so the step in which it
@@ -76,7 +76,7 @@ public class Level19Circle : MonoBehaviour {
             }
             yield return new WaitForFixedUpdate();
         }
-        // Each restart works out _lapse again from the frame time at that moment.
+        // Each restart works out _lapse again from the fixed step at that moment.
         if (!_isBreak)
         {
             StartCoroutine(Rotate());

@@ -23,6 +23,7 @@ public class LevelSelrelia_1 : MonoBehaviour
     // Use this for initialization
     void OnEnable()
     {
+        snakeIndex = 0;
         StartCoroutine(StartLevel());
     }
 

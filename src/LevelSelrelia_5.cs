@@ -11,6 +11,7 @@ public class LevelSelrelia_5 : MonoBehaviour
     // Use this for initialization
     void OnEnable()
     {
+        m_triggerIndex = 0;
         StartCoroutine(StartLevel());
     }
 

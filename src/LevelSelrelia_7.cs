@@ -20,6 +20,7 @@ public class LevelSelrelia_7 : MonoBehaviour
     // Use this for initialization
     void OnEnable()
     {
+        _isDone = false;
         StartCoroutine(StartLevel());
     }
 

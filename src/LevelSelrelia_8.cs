@@ -16,6 +16,7 @@ public class LevelSelrelia_8 : MonoBehaviour
     // Use this for initialization
     void OnEnable()
     {
+        m_snakesCount = 0;
         StartCoroutine(StartLevel());
     }
 

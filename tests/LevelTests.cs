@@ -117,6 +117,11 @@ public class LevelTests : SceneTest
         Assert.True(head.GetComponent<CharacterJoint>());
         Host.Run(0.54f);
         Assert.False(head.GetComponent<CharacterJoint>());
+        game.OnGameStart(4);
+        Host.Run(0.7f);
+        game.m_levels[3].gameObject.SetActive(false);
+        Host.Step();
+        Assert.False(game._startSnake.GetComponent<CharacterJoint>());
     }
 
     [Fact]

@@ -112,9 +112,10 @@ public class LevelTwistTests : SceneTest
         circle.m_speed = circle.m_randMin = circle.m_randMax = 1;
         Rigidbody[] pieces = { circle.m_left = Body(circle), circle.m_right = Body(circle) };
         Array.ForEach(pieces, p => { p.isKinematic = true; p.gameObject.AddComponent<MeshRenderer>().materials = new[] { new Material(), new Material(), new Material() }; });
+        pieces[1].rotation = Quaternion.Euler(0, 0, 90);
         game.OnGameStart(19);
         Host.Run(0.5f);
-        Assert.NotEqual(Quaternion.identity, pieces[1].rotation);
+        Assert.Equal((true, 90f), (Quaternion.Angle(Quaternion.identity, pieces[0].rotation) > 0, MathF.Round(Quaternion.Angle(pieces[0].rotation, pieces[1].rotation))));
         Host.Run(1);
         Assert.All(pieces, p => Assert.False(p.isKinematic || p.gameObject || p.GetComponent<MeshRenderer>().materials[2].color.a > 0.2f));
 
@@ -228,12 +229,15 @@ public class LevelTwistTests : SceneTest
         var eight = Add<LevelSelrelia_8>(game, 29);
         eight.m_snakes = new[] { Hidden(eight), Hidden(eight) };
         eight.m_speed = 2;
-        game.OnGameStart(29);
-        Host.Run(0.66f);
-        Assert.Equal((false, new Vector3(2, 12.81f, 0)), (Shown(game), Physics.gravity));
-        var launch = Hit<LevelSelrelia_8ColliderBottom>(eight, "StartFake");
-        Assert.Equal((false, true, 2f, 12.81f), (eight.m_snakes[0].activeSelf, Shown(game), Math.Abs(launch.x), launch.y));
-        Assert.Equal(Down, Hit<LevelSelrelia_8Collider>(eight));
-        Off(eight);
+        for (int replay = 0; replay < 2; replay++)
+        {
+            game.OnGameStart(29);
+            Host.Run(0.66f);
+            Assert.Equal((false, new Vector3(2, 12.81f, 0)), (Shown(game), Physics.gravity));
+            var launch = Hit<LevelSelrelia_8ColliderBottom>(eight, "StartFake");
+            Assert.Equal((false, true, 2f, 12.81f), (eight.m_snakes[0].activeSelf, Shown(game), Math.Abs(launch.x), launch.y));
+            Assert.Equal(Down, Hit<LevelSelrelia_8Collider>(eight));
+            Off(eight);
+        }
     }
 }

@@ -92,6 +92,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime => Host.FrameTime;
+        public static float fixedDeltaTime => Host.FrameTime;
         public static float time => Host._frame * Host.FrameTime;
     }
 
