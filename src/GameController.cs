@@ -53,8 +53,8 @@ public class GameController : MonoBehaviour {
         foreach (Collider segment in _clonedSnake.gameObject.GetComponentsInChildren<Collider>())
         {
             segment.material.bounciness = settings.bounce;
-            segment.material.dynamicFriction = settings.fricton;
-            segment.material.staticFriction = settings.fricton;
+            segment.material.dynamicFriction = settings.friction;
+            segment.material.staticFriction = settings.friction;
         }
         _startSnake = _clonedSnake.GetChild(0);
         m_tube.transform.position = ParseVector(settings.posTub);

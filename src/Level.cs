@@ -22,7 +22,7 @@ public class Level
     public float bounce;
 
     [XmlElement("Friction")]
-    public float fricton;
+    public float friction;
 
     [XmlElement("SizeTub")]
     public float sizeTub;
