@@ -19,7 +19,7 @@ public class Level01Controller : MonoBehaviour {
 
     IEnumerator SetLevel()
     {
-        yield return new WaitForSecondsRealtime(.66f);
+        yield return new WaitForSecondsRealtime(Utilidades.startLevelTime);
 
         m_gameController._clonedSnake.gameObject.SetActive(false);
 

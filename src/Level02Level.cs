@@ -14,7 +14,7 @@ public class Level02Level : MonoBehaviour {
 
     IEnumerator SetLevel()
     {
-        yield return new WaitForSeconds(.66f);
+        yield return new WaitForSeconds(Utilidades.startLevelTime);
 
         m_gameController._clonedSnake.gameObject.SetActive(false);
 

@@ -36,7 +36,7 @@ public class Level04Bird : MonoBehaviour {
 
     IEnumerator SetLevel()
     {
-        yield return new WaitForSecondsRealtime(.66f);
+        yield return new WaitForSecondsRealtime(Utilidades.startLevelTime);
 
         m_gameController._clonedSnake.gameObject.SetActive(false);
 

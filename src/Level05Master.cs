@@ -28,7 +28,7 @@ public class Level05Master : MonoBehaviour
 
     IEnumerator    SetLevel()
     {
-        yield return (new WaitForSecondsRealtime(0.66f));
+        yield return (new WaitForSecondsRealtime(Utilidades.startLevelTime));
         m_gameController._clonedSnake.gameObject.SetActive(false);
         _randPos = UnityEngine.Random.Range(0, 3);
         if (_randPos == 0)

@@ -16,12 +16,12 @@ public class Level10Level : MonoBehaviour
         _topLeft = Camera.main.ViewportToWorldPoint(new Vector3(0f, 1f, 10f));
         _topRight = Camera.main.ViewportToWorldPoint(new Vector3(1f, 1f, 10f));
         StartCoroutine(SetTrueSnake());
-        Invoke("InvokeFakes", 0.66f);
+        Invoke("InvokeFakes", Utilidades.startLevelTime);
     }
 
     IEnumerator     SetTrueSnake()
     {
-        yield return (new WaitForSecondsRealtime(0.66f));
+        yield return (new WaitForSecondsRealtime(Utilidades.startLevelTime));
         m_gameController._clonedSnake.gameObject.SetActive(false);
         float randPos = UnityEngine.Random.Range(_topLeft.x, _topRight.x);
         m_gameController._clonedSnake.position = new Vector3(randPos, m_gameController._clonedSnake.position.y, m_gameController._clonedSnake.position.z);

@@ -29,7 +29,7 @@ public class Level12Canasta : MonoBehaviour
 
     IEnumerator     SetSnake()
     {
-        yield return (new WaitForSecondsRealtime(0.66f));
+        yield return (new WaitForSecondsRealtime(Utilidades.startLevelTime));
         m_gameController._clonedSnake.gameObject.SetActive(false);
     }
 

@@ -30,7 +30,7 @@ public class Level13Level : MonoBehaviour
 
     IEnumerator     SetTrueSnake()
     {
-        yield return (new WaitForSecondsRealtime(0.66f));
+        yield return (new WaitForSecondsRealtime(Utilidades.startLevelTime));
         m_gameController._clonedSnake.gameObject.SetActive(false);
         m_water.SetActive(true);
         float randPos = UnityEngine.Random.Range(_topLeft.x, _topRight.x);
@@ -42,7 +42,7 @@ public class Level13Level : MonoBehaviour
 
     IEnumerator         CreateFakes()
     {
-        yield return (new WaitForSecondsRealtime(0.66f));
+        yield return (new WaitForSecondsRealtime(Utilidades.startLevelTime));
         for (int i = 0; i < m_totalFakes; i++)
         {
             float rand = UnityEngine.Random.Range(_topLeft.x, _topRight.x);
@@ -55,7 +55,7 @@ public class Level13Level : MonoBehaviour
 
     IEnumerator         CreateObs()
     {
-        yield return (new WaitForSecondsRealtime(0.66f));
+        yield return (new WaitForSecondsRealtime(Utilidades.startLevelTime));
         for (int i = 0; i < m_totalObs; i++)
         {
             int rand = UnityEngine.Random.Range(0, 2);
@@ -76,6 +76,6 @@ public class Level13Level : MonoBehaviour
 
     void OnDisable()
     {
-        Physics.gravity = new Vector3(0f, -12.81f, 0f);
+        Physics.gravity = new Vector3(0f, Utilidades.defaultGravityY, 0f);
     }
 }

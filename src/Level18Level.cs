@@ -17,7 +17,7 @@ public class Level18Level : MonoBehaviour
 
     IEnumerator         SetLevel()
     {
-        yield return (new WaitForSecondsRealtime(0.66f));
+        yield return (new WaitForSecondsRealtime(Utilidades.startLevelTime));
         m_gameController._clonedSnake.gameObject.SetActive(false);
         float randPos = UnityEngine.Random.Range(_topLeft.x, _topRight.x);
         m_gameController._clonedSnake.position = new Vector3(randPos, m_gameController._clonedSnake.position.y, m_gameController._clonedSnake.position.z);

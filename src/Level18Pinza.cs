@@ -16,7 +16,7 @@ public class Level18Pinza : MonoBehaviour
 
     IEnumerator     SetLevel()
     {
-        yield return (new WaitForSecondsRealtime(0.66f));
+        yield return (new WaitForSecondsRealtime(Utilidades.startLevelTime));
         while (Vector3.Distance(_thisRigid.position, m_pointA.position) > 0)
         {
             _thisRigid.MovePosition(Vector3.MoveTowards(_thisRigid.position, m_pointA.position, Time.deltaTime * m_moveSpeed));

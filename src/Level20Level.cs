@@ -36,7 +36,7 @@ public class Level20Level : MonoBehaviour {
 
     IEnumerator SetLevel()
     {
-        yield return new WaitForSeconds(.66f);
+        yield return new WaitForSeconds(Utilidades.startLevelTime);
         // The grandparent and parent are turned on too, because a child stays hidden while any
         // ancestor is inactive.
         m_levelPU.transform.parent.parent.gameObject.SetActive(true);

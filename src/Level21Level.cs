@@ -27,7 +27,7 @@ public class Level21Level : MonoBehaviour {
     IEnumerator Explosion()
     {
         // A real-time wait ignores Time.timeScale. The later random wait is scaled by it.
-        yield return new WaitForSecondsRealtime(.66f);
+        yield return new WaitForSecondsRealtime(Utilidades.startLevelTime);
         m_baseL.SetActive(true);
         m_baseR.SetActive(true);
         m_ballL.gameObject.SetActive(true);

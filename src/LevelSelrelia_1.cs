@@ -29,12 +29,12 @@ public class LevelSelrelia_1 : MonoBehaviour
 
     void OnDisable()
     {
-        Physics.gravity = new Vector3(0, -12.81f, 0);
+        Physics.gravity = new Vector3(0, Utilidades.defaultGravityY, 0);
     }
 
     IEnumerator StartLevel()
     {
-        yield return new WaitForSeconds(.66f);
+        yield return new WaitForSeconds(Utilidades.startLevelTime);
 
         m_gameController._clonedSnake.gameObject.SetActive(false);
 
@@ -47,22 +47,22 @@ public class LevelSelrelia_1 : MonoBehaviour
             case 0:
                 m_fakeSnake.transform.position = m_posLeftTop.position;
                 m_fakeSnake.transform.eulerAngles = new Vector3(0, 0, -90);
-                Physics.gravity = new Vector3(12.81f, 0, 0);
+                Physics.gravity = new Vector3(-Utilidades.defaultGravityY, 0, 0);
                 break;
             case 1:
                 m_fakeSnake.transform.position = m_posRightTop.position;
                 m_fakeSnake.transform.eulerAngles = new Vector3(0, 0, 90);
-                Physics.gravity = new Vector3(-12.81f, 0, 0);
+                Physics.gravity = new Vector3(Utilidades.defaultGravityY, 0, 0);
                 break;
             case 2:
                 m_fakeSnake.transform.position = m_posLeftBottom.position;
                 m_fakeSnake.transform.eulerAngles = new Vector3(0, 0, -90);
-                Physics.gravity = new Vector3(12.81f, 0, 0);
+                Physics.gravity = new Vector3(-Utilidades.defaultGravityY, 0, 0);
                 break;
             case 3:
                 m_fakeSnake.transform.position = m_posRightBottom.position;
                 m_fakeSnake.transform.eulerAngles = new Vector3(0, 0, 90);
-                Physics.gravity = new Vector3(-12.81f, 0, 0);
+                Physics.gravity = new Vector3(Utilidades.defaultGravityY, 0, 0);
                 break;
         }
 
@@ -106,22 +106,22 @@ public class LevelSelrelia_1 : MonoBehaviour
             case 0:
                 m_fakeSnake2.transform.position = m_posLeftTop.position;
                 m_fakeSnake2.transform.eulerAngles = new Vector3(0, 0, -90);
-                Physics.gravity = new Vector3(12.81f, 0, 0);
+                Physics.gravity = new Vector3(-Utilidades.defaultGravityY, 0, 0);
                 break;
             case 1:
                 m_fakeSnake2.transform.position = m_posRightTop.position;
                 m_fakeSnake2.transform.eulerAngles = new Vector3(0, 0, 90);
-                Physics.gravity = new Vector3(-12.81f, 0, 0);
+                Physics.gravity = new Vector3(Utilidades.defaultGravityY, 0, 0);
                 break;
             case 2:
                 m_fakeSnake2.transform.position = m_posLeftBottom.position;
                 m_fakeSnake2.transform.eulerAngles = new Vector3(0, 0, -90);
-                Physics.gravity = new Vector3(12.81f, 0, 0);
+                Physics.gravity = new Vector3(-Utilidades.defaultGravityY, 0, 0);
                 break;
             case 3:
                 m_fakeSnake2.transform.position = m_posRightBottom.position;
                 m_fakeSnake2.transform.eulerAngles = new Vector3(0, 0, 90);
-                Physics.gravity = new Vector3(-12.81f, 0, 0);
+                Physics.gravity = new Vector3(Utilidades.defaultGravityY, 0, 0);
                 break;
         }
 
@@ -144,7 +144,7 @@ public class LevelSelrelia_1 : MonoBehaviour
                 break;
         }
 
-        Physics.gravity = new Vector3(0, -12.81f, 0);
+        Physics.gravity = new Vector3(0, Utilidades.defaultGravityY, 0);
         m_gameController._clonedSnake.gameObject.SetActive(true);
     }
 }

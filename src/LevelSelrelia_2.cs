@@ -18,14 +18,14 @@ public class LevelSelrelia_2 : MonoBehaviour
 
     void OnDisable()
     {
-        Physics.gravity = new Vector3(0, -12.81f, 0);
+        Physics.gravity = new Vector3(0, Utilidades.defaultGravityY, 0);
     }
 
     IEnumerator StartLevel()
     {
         Physics.gravity = new Vector3(0, m_antegravedad, 0);
 
-        yield return new WaitForSeconds(.66f);
+        yield return new WaitForSeconds(Utilidades.startLevelTime);
 
         for (int i = 0; i < m_gameController.m_tube.transform.childCount; i++)
         {
@@ -45,7 +45,7 @@ public class LevelSelrelia_2 : MonoBehaviour
 
     public void Fall()
     {
-        Physics.gravity = new Vector3(0, -12.81f, 0);
+        Physics.gravity = new Vector3(0, Utilidades.defaultGravityY, 0);
 
         for (int i = 0; i < m_gameController.m_tube.transform.childCount; i++)
         {

@@ -15,11 +15,11 @@ public class LevelSelrelia_3 : MonoBehaviour
 
         m_wall.isTrigger = false;
 
-        Physics.gravity = new Vector3(m_antegravedadLeft, -12.81f, 0);
+        Physics.gravity = new Vector3(m_antegravedadLeft, Utilidades.defaultGravityY, 0);
     }
 
     void OnDisable()
     {
-        Physics.gravity = new Vector3(0, -12.81f, 0);
+        Physics.gravity = new Vector3(0, Utilidades.defaultGravityY, 0);
     }
 }

@@ -22,12 +22,12 @@ public class LevelSelrelia_4 : MonoBehaviour
 
     void OnDisable()
     {
-        Physics.gravity = new Vector3(0, -12.81f, 0);
+        Physics.gravity = new Vector3(0, Utilidades.defaultGravityY, 0);
     }
 
     IEnumerator StartLevel()
     {
-        yield return new WaitForSeconds(.66f);
+        yield return new WaitForSeconds(Utilidades.startLevelTime);
 
         m_gameController._clonedSnake.gameObject.SetActive(false);
 
@@ -50,6 +50,6 @@ public class LevelSelrelia_4 : MonoBehaviour
 
     public void Fall()
     {
-        Physics.gravity = new Vector3(0, -12.81f, 0);
+        Physics.gravity = new Vector3(0, Utilidades.defaultGravityY, 0);
     }
 }

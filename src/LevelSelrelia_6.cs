@@ -17,24 +17,24 @@ public class LevelSelrelia_6 : MonoBehaviour
 
     void OnDisable()
     {
-        Physics.gravity = new Vector3(0, -12.81f, 0);
+        Physics.gravity = new Vector3(0, Utilidades.defaultGravityY, 0);
     }
 
     IEnumerator StartLevel()
     {
-        yield return new WaitForSeconds(.66f);
+        yield return new WaitForSeconds(Utilidades.startLevelTime);
     }
 
     public void OnSnakeTrigger()
     {
         if (m_triggerIndex == 0 || m_triggerIndex == 2)
         {
-            Physics.gravity = new Vector3(m_speed, -12.81f, 0);
+            Physics.gravity = new Vector3(m_speed, Utilidades.defaultGravityY, 0);
             m_triggerIndex++;
         }
         else if (m_triggerIndex == 1)
         {
-            Physics.gravity = new Vector3(-m_speed, -12.81f, 0);
+            Physics.gravity = new Vector3(-m_speed, Utilidades.defaultGravityY, 0);
             m_triggerIndex++;
         }
     }

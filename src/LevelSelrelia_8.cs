@@ -22,26 +22,26 @@ public class LevelSelrelia_8 : MonoBehaviour
 
     void OnDisable()
     {
-        Physics.gravity = new Vector3(0, -12.81f, 0);
+        Physics.gravity = new Vector3(0, Utilidades.defaultGravityY, 0);
     }
 
     IEnumerator StartLevel()
     {
-        yield return new WaitForSeconds(.66f);
+        yield return new WaitForSeconds(Utilidades.startLevelTime);
 
         m_gameController._clonedSnake.gameObject.SetActive(false);
         m_gameController._clonedSnake.position = m_snakes[0].transform.position;
 
         m_realSnakeIndex = Random.Range(1, m_snakes.Length);
 
-        Physics.gravity = new Vector3(m_speed, 12.81f, 0);
+        Physics.gravity = new Vector3(m_speed, -Utilidades.defaultGravityY, 0);
 
 		m_snakes[0].SetActive(true);
     }
 
     public void ChangeGravity()
     {
-        Physics.gravity = new Vector3(0, -12.81f, 0);
+        Physics.gravity = new Vector3(0, Utilidades.defaultGravityY, 0);
     }
 
     public void LaunchNextSnake()
@@ -55,10 +55,10 @@ public class LevelSelrelia_8 : MonoBehaviour
         switch (random)
         {
             case 0:
-                Physics.gravity = new Vector3(-m_speed, 12.81f, 0);
+                Physics.gravity = new Vector3(-m_speed, -Utilidades.defaultGravityY, 0);
                 break;
             case 1:
-                Physics.gravity = new Vector3(m_speed, 12.81f, 0);
+                Physics.gravity = new Vector3(m_speed, -Utilidades.defaultGravityY, 0);
                 break;
         }
 

@@ -18,7 +18,7 @@ public class SoundPlayer : MonoBehaviour {
 
     private void Awake()
     {
-        _musicState = PlayerPrefs.GetInt("snek_" + "music", 1);
+        _musicState = PlayerPrefs.GetInt(Utilidades.prefix + "music", 1);
         SetSound();
     }
 
@@ -28,12 +28,12 @@ public class SoundPlayer : MonoBehaviour {
         {
             AudioListener.volume = 1;
             // Saving on every change lets the choice persist across launches through PlayerPrefs.
-            PlayerPrefs.SetInt("snek_" + "music", 1);
+            PlayerPrefs.SetInt(Utilidades.prefix + "music", 1);
         }
         else
         {
             AudioListener.volume = 0;
-            PlayerPrefs.SetInt("snek_" + "music", 0);
+            PlayerPrefs.SetInt(Utilidades.prefix + "music", 0);
         }
     }
 
