@@ -6,12 +6,12 @@ public class LevelSelrelia_6 : MonoBehaviour
 {
     public float m_speed;
 
-    private int m_triggerIndex;
+    private int _triggerIndex;
 
     // Use this for initialization
     void OnEnable()
     {
-        m_triggerIndex = 0;
+        _triggerIndex = 0;
         StartCoroutine(StartLevel());
     }
 
@@ -27,15 +27,15 @@ public class LevelSelrelia_6 : MonoBehaviour
 
     public void OnSnakeTrigger()
     {
-        if (m_triggerIndex == 0 || m_triggerIndex == 2)
+        if (_triggerIndex == 0 || _triggerIndex == 2)
         {
             Physics.gravity = new Vector3(m_speed, Utilidades.defaultGravityY, 0);
-            m_triggerIndex++;
+            _triggerIndex++;
         }
-        else if (m_triggerIndex == 1)
+        else if (_triggerIndex == 1)
         {
             Physics.gravity = new Vector3(-m_speed, Utilidades.defaultGravityY, 0);
-            m_triggerIndex++;
+            _triggerIndex++;
         }
     }
 }

@@ -12,8 +12,8 @@ public class LevelSelrelia_7 : MonoBehaviour
 
     public float m_speed;
 
-    private List<int> m_animStep1;
-    private int m_realSnakeIndex;
+    private List<int> _animStep1;
+    private int _realSnakeIndex;
 
     private bool _isDone;
 
@@ -35,26 +35,26 @@ public class LevelSelrelia_7 : MonoBehaviour
 
         m_gameController._clonedSnake.gameObject.SetActive(false);
 
-        m_realSnakeIndex = Random.Range(0, m_pokeballs.Length);
+        _realSnakeIndex = Random.Range(0, m_pokeballs.Length);
 
-        m_animStep1 = new List<int>();
+        _animStep1 = new List<int>();
 
         for (int i = 0; i < m_pokeballs.Length; i++)
         {
-            m_animStep1.Add(i);
+            _animStep1.Add(i);
         }
 
-        int random = Random.Range(0, m_animStep1.Count);
+        int random = Random.Range(0, _animStep1.Count);
 
-        m_pokeballs[m_animStep1[random]].SetActive(true);
-        m_pokeballs[m_animStep1[random]].GetComponent<Animator>().SetTrigger("Play");
+        m_pokeballs[_animStep1[random]].SetActive(true);
+        m_pokeballs[_animStep1[random]].GetComponent<Animator>().SetTrigger("Play");
 
-        m_animStep1.RemoveAt(random);
+        _animStep1.RemoveAt(random);
     }
 
     public void FallNextSnake(int index)
     {
-        if (index == m_realSnakeIndex)
+        if (index == _realSnakeIndex)
         {
             m_gameController._clonedSnake.position = new Vector3(m_snakes[index].transform.position.x, m_gameController._clonedSnake.position.y, m_gameController._clonedSnake.position.z);
             m_gameController._clonedSnake.gameObject.SetActive(true);
@@ -67,7 +67,7 @@ public class LevelSelrelia_7 : MonoBehaviour
 
 	public void OnEggClose(int index)
 	{
-		if (index == m_realSnakeIndex)
+		if (index == _realSnakeIndex)
         {
 			m_gameController._clonedSnake.gameObject.SetActive(false);
 		}
@@ -79,14 +79,14 @@ public class LevelSelrelia_7 : MonoBehaviour
 
     public void AnimStep1NextBall()
     {
-        if (m_animStep1.Count > 0)
+        if (_animStep1.Count > 0)
         {
-            int random = Random.Range(0, m_animStep1.Count);
+            int random = Random.Range(0, _animStep1.Count);
 
-            m_pokeballs[m_animStep1[random]].SetActive(true);
-            m_pokeballs[m_animStep1[random]].GetComponent<Animator>().SetTrigger("Play");
+            m_pokeballs[_animStep1[random]].SetActive(true);
+            m_pokeballs[_animStep1[random]].GetComponent<Animator>().SetTrigger("Play");
 
-            m_animStep1.RemoveAt(random);
+            _animStep1.RemoveAt(random);
         }
         else
         {
@@ -99,7 +99,7 @@ public class LevelSelrelia_7 : MonoBehaviour
 
     public void FreeSnake(int index)
     {
-        if (index == m_realSnakeIndex)
+        if (index == _realSnakeIndex)
         {
 			m_gameController._clonedSnake.gameObject.SetActive(true);
         }

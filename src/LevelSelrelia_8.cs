@@ -10,13 +10,13 @@ public class LevelSelrelia_8 : MonoBehaviour
 
     public float m_speed;
 
-    private int m_realSnakeIndex;
-    private int m_snakesCount;
+    private int _realSnakeIndex;
+    private int _snakesCount;
 
     // Use this for initialization
     void OnEnable()
     {
-        m_snakesCount = 0;
+        _snakesCount = 0;
         StartCoroutine(StartLevel());
     }
 
@@ -32,7 +32,7 @@ public class LevelSelrelia_8 : MonoBehaviour
         m_gameController._clonedSnake.gameObject.SetActive(false);
         m_gameController._clonedSnake.position = m_snakes[0].transform.position;
 
-        m_realSnakeIndex = Random.Range(1, m_snakes.Length);
+        _realSnakeIndex = Random.Range(1, m_snakes.Length);
 
         Physics.gravity = new Vector3(m_speed, -Utilidades.defaultGravityY, 0);
 
@@ -46,9 +46,9 @@ public class LevelSelrelia_8 : MonoBehaviour
 
     public void LaunchNextSnake()
     {
-        m_snakes[m_snakesCount].SetActive(false);
+        m_snakes[_snakesCount].SetActive(false);
 
-        m_snakesCount++;
+        _snakesCount++;
 
         int random = Random.Range(0, 2);
 
@@ -62,13 +62,13 @@ public class LevelSelrelia_8 : MonoBehaviour
                 break;
         }
 
-        if (m_snakesCount == m_realSnakeIndex)
+        if (_snakesCount == _realSnakeIndex)
         {
             m_gameController._clonedSnake.gameObject.SetActive(true);
         }
         else
         {
-            m_snakes[m_snakesCount].SetActive(true);
+            m_snakes[_snakesCount].SetActive(true);
         }
     }
 }
