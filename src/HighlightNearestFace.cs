@@ -38,8 +38,8 @@ public class HighlightNearestFace : MonoBehaviour
 		float t = Time.time * speed;
 		// PerlinNoise returns values near 0 to 1, so x and z stay near 0 to travel while height is
 		// fixed at 2. The +1 offset samples a different point so z does not simply copy x.
-		Vector3 tarpos = new Vector3(Mathf.PerlinNoise(t, t) * travel, 2f, Mathf.PerlinNoise(t + 1f, t + 1f) * travel);
-		transform.position = tarpos;
+		Vector3 newPosition = new Vector3(Mathf.PerlinNoise(t, t) * travel, 2f, Mathf.PerlinNoise(t + 1f, t + 1f) * travel);
+		transform.position = newPosition;
 
 		//	If there is no target, warn the user via console log.
 		if(target == null)
@@ -49,7 +49,7 @@ public class HighlightNearestFace : MonoBehaviour
 		}
 
 		//	Rather than using linear scale to transform the position, we'll be using the inverse matrix.
-		Vector3 tarswp = target.transform.InverseTransformPoint(transform.position);
+		Vector3 planePosition = target.transform.InverseTransformPoint(transform.position);
 
 		//	Since the last face we intersected with is now no longer, set it back to white
 		if(nearest != null)
@@ -63,7 +63,7 @@ public class HighlightNearestFace : MonoBehaviour
 		nearest = target.faces[0];
 		for(int i = 0; i < count; i++)
 		{
-			float dist = Vector3.Distance(tarswp, FaceCenter(target, target.faces[i]));
+			float dist = Vector3.Distance(planePosition, FaceCenter(target, target.faces[i]));
 			if(dist < currentDist)
 			{
 				currentDist = dist;

@@ -44,11 +44,11 @@ public class Level04Wings : MonoBehaviour {
 
         yield return new WaitForSeconds(m_restTime);
 
-        Quaternion returnQuad = Quaternion.Euler(Vector3.zero);
+        Quaternion returnQuat = Quaternion.Euler(Vector3.zero);
 
-        while (Quaternion.Angle(_thisRigid.rotation, returnQuad) != 0)
+        while (Quaternion.Angle(_thisRigid.rotation, returnQuat) != 0)
         {
-            _thisRigid.MoveRotation(Quaternion.RotateTowards(_thisRigid.rotation, returnQuad, Time.deltaTime * m_speed));
+            _thisRigid.MoveRotation(Quaternion.RotateTowards(_thisRigid.rotation, returnQuat, Time.deltaTime * m_speed));
             yield return new WaitForFixedUpdate();
         }
 

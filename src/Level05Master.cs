@@ -43,18 +43,18 @@ public class Level05Master : MonoBehaviour
     IEnumerator     Open(float random)
     {
         yield return (new WaitForSeconds(m_startTime));
-        float           Radius = -1.8f;
-        Vector3         _centre = new Vector3(0f, 3f, 0f);
-        float           _angle = _thisRigid.position.x;
+        float           radius = -1.8f;
+        Vector3         centre = new Vector3(0f, 3f, 0f);
+        float           angle = _thisRigid.position.x;
        
 
         for (int i = 0; i < (int)random; i++)
         {
 
-            _angle += m_circleSpeed * Time.deltaTime;
-            var offset = new Vector3(Mathf.Sin(_angle), Mathf.Cos(_angle), 0) * Radius;
+            angle += m_circleSpeed * Time.deltaTime;
+            var offset = new Vector3(Mathf.Sin(angle), Mathf.Cos(angle), 0) * radius;
 
-            _thisRigid.MovePosition(_centre + offset);
+            _thisRigid.MovePosition(centre + offset);
 
             if (i == (int)(m_randNext / Time.deltaTime))
             {

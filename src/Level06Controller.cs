@@ -40,28 +40,28 @@ public class Level06Controller : MonoBehaviour
             _thisRigid.MovePosition(Vector3.MoveTowards(_thisRigid.position, m_movePos, Time.deltaTime * m_moveSpeed));
             yield return (new WaitForFixedUpdate());
         }
-        float       Radius = 1.5f;
-        float       _accel = m_accel;
-        Vector3     _centre = new Vector3(0f, _thisRigid.position.y, 0f);
-        float       _angle = _thisRigid.position.x;
+        float       radius = 1.5f;
+        float       accel = m_accel;
+        Vector3     centre = new Vector3(0f, _thisRigid.position.y, 0f);
+        float       angle = _thisRigid.position.x;
         float       rand = Random.Range(m_minTime, m_maxTime) / Time.deltaTime;
 
         for (float i = 0f; i < rand; i++)
         {
-            _accel += m_accel;
-            _angle += (m_circleSpeed + _accel) * Time.deltaTime;
-            var offset = new Vector3(Mathf.Sin(_angle), Mathf.Cos(_angle), 0) * Radius;
+            accel += m_accel;
+            angle += (m_circleSpeed + accel) * Time.deltaTime;
+            var offset = new Vector3(Mathf.Sin(angle), Mathf.Cos(angle), 0) * radius;
 
-            _thisRigid.MovePosition(_centre + offset);
+            _thisRigid.MovePosition(centre + offset);
             yield return (new WaitForFixedUpdate());
         }
         yield return (new WaitForFixedUpdate());
-        Quaternion  targetQuatRight = Quaternion.Euler(new Vector3(0f, 0f, 180f));
+        Quaternion  targetQuat = Quaternion.Euler(new Vector3(0f, 0f, 180f));
         m_topColl.SetActive(false);
        
-        while (Quaternion.Angle(_thisRigid.rotation, targetQuatRight) != 0)
+        while (Quaternion.Angle(_thisRigid.rotation, targetQuat) != 0)
         {
-            _thisRigid.MoveRotation(Quaternion.RotateTowards(_thisRigid.rotation, targetQuatRight, Time.deltaTime * m_rotSpeed));
+            _thisRigid.MoveRotation(Quaternion.RotateTowards(_thisRigid.rotation, targetQuat, Time.deltaTime * m_rotSpeed));
             yield return (new WaitForFixedUpdate());
         }
     }

@@ -22,8 +22,8 @@ public class Level10Trigger : MonoBehaviour
         yield return (new WaitForSeconds(rand));
 
         Destroy(snake.transform.parent.parent.gameObject);
-        GameObject smoki = Instantiate(m_smoke, transform.parent);
-        smoki.transform.position = snake.transform.position;
-        smoki.SetActive(true);
+        GameObject smoke = Instantiate(m_smoke, transform.parent);
+        smoke.transform.position = snake.transform.position;
+        smoke.SetActive(true);
     }
 }

@@ -56,12 +56,12 @@ public class Level12Canasta : MonoBehaviour
         m_gameController._clonedSnake.gameObject.SetActive(true);
         yield return (new WaitForSeconds(m_waitTimeOpen));
 
-        Quaternion targetQuatRight = Quaternion.Euler(m_degreesLeft);
-        Quaternion targetQuatLeft = Quaternion.Euler(m_degreesRight);
-        while (Quaternion.Angle(_leftRigid.rotation, targetQuatRight) != 0)
+        Quaternion targetQuatLeft = Quaternion.Euler(m_degreesLeft);
+        Quaternion targetQuatRight = Quaternion.Euler(m_degreesRight);
+        while (Quaternion.Angle(_leftRigid.rotation, targetQuatLeft) != 0)
         {
-            _leftRigid.MoveRotation(Quaternion.RotateTowards(_leftRigid.rotation, targetQuatRight, Time.deltaTime * m_speed));
-            _rightRigid.MoveRotation(Quaternion.RotateTowards(_rightRigid.rotation, targetQuatLeft, Time.deltaTime * m_speed));
+            _leftRigid.MoveRotation(Quaternion.RotateTowards(_leftRigid.rotation, targetQuatLeft, Time.deltaTime * m_speed));
+            _rightRigid.MoveRotation(Quaternion.RotateTowards(_rightRigid.rotation, targetQuatRight, Time.deltaTime * m_speed));
             yield return (new WaitForFixedUpdate());
         }
     }

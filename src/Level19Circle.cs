@@ -44,28 +44,28 @@ public class Level19Circle : MonoBehaviour {
     IEnumerator Rotate()
     {
 
-        // _lapse is the number of physics steps per second, for example 60 at a fixed step of
+        // lapse is the number of physics steps per second, for example 60 at a fixed step of
         // 1/60 s. The loop runs that many physics steps, and each step adds one share of a full
         // turn.
-        float _lapse = 1f / Time.fixedDeltaTime;
-        Vector3 _increment;
+        float lapse = 1f / Time.fixedDeltaTime;
+        Vector3 increment;
 
 
         if (m_isClockwise)
         {
-            // With _lapse 60 and m_speed 1, each step adds -6 degrees on z, so one pass of the
+            // With lapse 60 and m_speed 1, each step adds -6 degrees on z, so one pass of the
             // loop makes a full clockwise turn. An m_speed of 2 makes two turns per pass.
-            _increment = _clockwise / _lapse * m_speed;
+            increment = _clockwise / lapse * m_speed;
         }
         else
         {
-            _increment = _antiClockwise / _lapse * m_speed;
+            increment = _antiClockwise / lapse * m_speed;
         }
 
-        for (float i = 0; i < _lapse; i++)
+        for (float i = 0; i < lapse; i++)
         {
-            var toAngleLeft = Quaternion.Euler(m_left.rotation.eulerAngles + _increment);
-            var toAngleRight = Quaternion.Euler(m_right.rotation.eulerAngles + _increment);
+            var toAngleLeft = Quaternion.Euler(m_left.rotation.eulerAngles + increment);
+            var toAngleRight = Quaternion.Euler(m_right.rotation.eulerAngles + increment);
             m_left.MoveRotation(toAngleLeft);
             m_right.MoveRotation(toAngleRight);
             // The flag is checked after the step's rotation is applied, so the step in which it
@@ -76,7 +76,7 @@ public class Level19Circle : MonoBehaviour {
             }
             yield return new WaitForFixedUpdate();
         }
-        // Each restart works out _lapse again from the fixed step at that moment.
+        // Each restart works out lapse again from the fixed step at that moment.
         if (!_isBreak)
         {
             StartCoroutine(Rotate());
