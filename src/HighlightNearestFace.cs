@@ -94,7 +94,7 @@ public class HighlightNearestFace : MonoBehaviour
 			center.z += vertices[i].z;
 		}
 
-		float len = (float)face.distinctIndices.Length;
+		float len = face.distinctIndices.Length;
 		center.x /= len;
 		center.y /= len;
 		center.z /= len;

@@ -23,7 +23,7 @@ public class Level12Canasta : MonoBehaviour
         _shouldCreate = true;
         int t = Random.Range(_randMin, _randMax + 1);
         StartCoroutine(SetSnake());
-        Invoke("InvokeOpen", (float)t);
+        Invoke("InvokeOpen", t);
         StartCoroutine(CreateFakes());
     }
 
@@ -38,7 +38,7 @@ public class Level12Canasta : MonoBehaviour
         yield return (new WaitForSeconds(_spawnTime));
         while (_shouldCreate)
         {
-            Transform clone = Instantiate(m_fakeSnake.transform, transform.parent.transform);
+            Transform clone = Instantiate(m_fakeSnake.transform, transform.parent);
             clone.gameObject.SetActive(true);
             yield return (new WaitForSeconds(_spawnTime));
             m_fakeSnake.transform.position = new Vector3(m_fakeSnake.transform.position.x + _offset, m_fakeSnake.transform.position.y, m_fakeSnake.transform.position.z);

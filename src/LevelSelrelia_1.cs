@@ -137,10 +137,10 @@ public class LevelSelrelia_1 : MonoBehaviour
         switch (random2)
         {
             case 0:
-                m_gameController._clonedSnake.transform.position = m_posTopLeft.position;
+                m_gameController._clonedSnake.position = m_posTopLeft.position;
                 break;
             case 1:
-                m_gameController._clonedSnake.transform.position = m_posTopRight.position;
+                m_gameController._clonedSnake.position = m_posTopRight.position;
                 break;
         }
 
