@@ -45,10 +45,10 @@ namespace UnityEngine.UI
 
             directionSign = +1;
 
-            GridLayoutGroup layout1 = content.GetComponent<GridLayoutGroup>();
+            GridLayoutGroup layout = content.GetComponent<GridLayoutGroup>();
             // Only the FixedRowCount constraint suits horizontal looping. Any other grid
             // constraint is only logged as an error and does not stop setup.
-            if (layout1 != null && layout1.constraint != GridLayoutGroup.Constraint.FixedRowCount)
+            if (layout != null && layout.constraint != GridLayoutGroup.Constraint.FixedRowCount)
             {
                 Debug.LogError("[LoopHorizontalScrollRect] unsupported GridLayoutGroup constraint");
             }

@@ -43,8 +43,8 @@ namespace UnityEngine.UI
 
             directionSign = -1;
 
-            GridLayoutGroup layout1 = content.GetComponent<GridLayoutGroup>();
-            if (layout1 != null && layout1.constraint != GridLayoutGroup.Constraint.FixedColumnCount)
+            GridLayoutGroup layout = content.GetComponent<GridLayoutGroup>();
+            if (layout != null && layout.constraint != GridLayoutGroup.Constraint.FixedColumnCount)
             {
                 Debug.LogError("[LoopVerticalScrollRect] unsupported GridLayoutGroup constraint");
             }
